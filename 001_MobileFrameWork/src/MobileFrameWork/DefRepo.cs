@@ -1,0 +1,139 @@
+using MVCFramework;
+using Newtonsoft.Json;
+using System;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using ViewModels.Constants;
+
+namespace MobileFrameWork
+{
+    /// <summary>
+    /// Calls a configured service and deserializes the JSON reply into T.
+    /// </summary>
+    public class DefRepo<T>
+    {
+        Classes CLS = new Classes();
+        /// <summary>
+        /// One client per repository instance; its default Authorization header is shared by every
+        /// request it sends.
+        /// </summary>
+        HttpClient Client = new HttpClient(new HttpClientHandler());
+        ServicesList.ServiceAttributes Service = new ServicesList.ServiceAttributes();
+
+        public DefRepo()
+        {
+            // Sets the protocol process-wide, so it affects every connection in the app, not just
+            // this repository.
+            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
+        }
+
+
+        public async System.Threading.Tasks.Task HttpClientAuthorization()
+        {
+            // Unknown service names leave both credentials null, so no Authorization header is
+            // set.
+            if (Service.UserName != null && Service.UserPassword != null)
+            {
+                // "user:pass" is encoded as ASCII, so non-ASCII characters in the credentials do
+                // not survive the encoding.
+                var authByte = Encoding.ASCII.GetBytes(Service.UserName + ":" + Service.UserPassword);
+                Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(authByte));
+            }
+        }
+
+        /// <summary>
+        /// Url Varsa Parametreleri Ekler
+        /// </summary>
+        public async System.Threading.Tasks.Task<ServicesList.ServiceAttributes> ServicesUrlCreate(string servicesName, string Link, string prm1, string prm2, string prm3, string prm4)
+        {
+
+            // Replaces the shared Service field, so one instance must not run two calls at once.
+            Service = new ServicesList().Services(servicesName);
+            // A slash always follows Link, and the parameters are appended with no separator
+            // between them; "api"+"/"+"5"+"x" gives "api/5x".
+            Service.URL += Link + "/";
+
+            if (!string.IsNullOrEmpty(prm1))
+                Service.URL += prm1;
+
+            if (!string.IsNullOrEmpty(prm2))
+                Service.URL += prm2;
+
+            if (!string.IsNullOrEmpty(prm3))
+                Service.URL += prm3;
+
+            if (!string.IsNullOrEmpty(prm4))
+                Service.URL += prm4;
+            return Service;
+        }
+
+        #region Client.Get Generic
+
+        public async System.Threading.Tasks.Task<T> ServiceHttpClientGet(string servicesName, string Link, string prm1, string prm2, string prm3, string prm4, string BearToken)
+        {
+
+            await ServicesUrlCreate(servicesName, Link, prm1, prm2, prm3, prm4);
+
+            // The client is disposed when the block ends, so each instance can make only one
+            // request.
+            using (Client = Client)
+            {
+                await HttpClientAuthorization();
+
+                // .Result blocks the calling thread until the response arrives before the body is
+                // read.
+                string apiResponse = await Client.GetAsync(Service.URL).Result.Content.ReadAsStringAsync();
+                // The status code is not checked; an error body is deserialized as if it were T.
+                return JsonConvert.DeserializeObject<T>(apiResponse);
+            }
+        }
+        #endregion
+
+        #region Client.Post Generic
+
+        public async System.Threading.Tasks.Task<T> ServiceHttpClientPost(string servicesName, string Link, object PostModel, string prm1, string BearToken)
+        {
+            await ServicesUrlCreate(servicesName, Link, prm1, null, null, null);
+
+            using (Client = Client)
+            {
+                await HttpClientAuthorization();
+
+                // The model is sent as a UTF-8 JSON body with content type application/json.
+                string stringPost = JsonConvert.SerializeObject(PostModel);
+                StringContent content = new StringContent(stringPost, Encoding.UTF8, "application/json");
+
+                string apiResponse = await Client.PostAsync(Service.URL, content).Result.Content.ReadAsStringAsync();
+                return JsonConvert.DeserializeObject<T>(apiResponse);
+            }
+        }
+        #endregion
+
+        #region FilePost
+        public async System.Threading.Tasks.Task<string> ServiceHttpClientFilePost(string servicesName, string Link, MultipartFormDataContent FileList, string prm1, string BearToken)
+        {
+            try
+            {
+                await ServicesUrlCreate(servicesName, Link, prm1, null, null, null);
+
+                using (Client = Client)
+                {
+                    await HttpClientAuthorization();
+
+                    await Client.PostAsync(Service.URL, FileList);
+                    // A fixed non-null string marks that the upload call completed; the response
+                    // status is not checked.
+                    return "dasd";
+                }
+            }
+            catch (Exception)
+            {
+                // Any failure, including a disposed client, yields null.
+                return null;
+            }
+
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Mobil.Renderer
+{
+    public interface IStatusBar
+    {
+        void ShowStatusBar();
+
+        void HideStatusBar();
+    }
+}
