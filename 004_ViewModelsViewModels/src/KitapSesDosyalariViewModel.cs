@@ -5,7 +5,7 @@ namespace ViewModels.ViewModels
     /// <summary>
     /// One audio lesson row, tied to a book and a chapter by their ids.
     /// </summary>
-    public class KitapSesDosyalariViewModel
+    public partial class KitapSesDosyalariViewModel
     {
         public int BolumlerSesDosyasiId { get; set; }
         public string BolumAdi_TR { get; set; }

@@ -6,7 +6,7 @@ namespace ViewModels.ViewModels
     /// <summary>
     /// Book with its chapters and audio grouped into lists.
     /// </summary>
-    public class KitapViewModel
+    public partial class KitapViewModel
     {
         public int KitapId { get; set; }
 

@@ -70,7 +70,7 @@ namespace MobileFrameWork
 
         #region Client.Get Generic
 
-        public async System.Threading.Tasks.Task<T> ServiceHttpClientGet(string servicesName, string Link, string prm1, string prm2, string prm3, string prm4, string BearToken)
+        public async System.Threading.Tasks.Task<T> ServiceHttpClientGet(string servicesName, string Link, string prm1 = null, string prm2 = null, string prm3 = null, string prm4 = null, string BearToken = null)
         {
 
             await ServicesUrlCreate(servicesName, Link, prm1, prm2, prm3, prm4);
@@ -92,7 +92,7 @@ namespace MobileFrameWork
 
         #region Client.Post Generic
 
-        public async System.Threading.Tasks.Task<T> ServiceHttpClientPost(string servicesName, string Link, object PostModel, string prm1, string BearToken)
+        public async System.Threading.Tasks.Task<T> ServiceHttpClientPost(string servicesName, string Link, object PostModel, string prm1 = null, string BearToken = null)
         {
             await ServicesUrlCreate(servicesName, Link, prm1, null, null, null);
 

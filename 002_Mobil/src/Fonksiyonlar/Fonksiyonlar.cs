@@ -172,7 +172,7 @@ namespace Mobil.Fonksiyonlar
         /// <param name="LoginGuid"></param>
         /// <param name="KitapId"></param>
         /// <returns></returns>
-        public async Task<List<KitapViewModel>> Kitaplar(string LoginGuid, int? KitapId, bool? SesDosyalariGetir, int? BolumID)
+        public async Task<List<KitapViewModel>> Kitaplar(string LoginGuid, int? KitapId, bool? SesDosyalariGetir, int? BolumID = null)
         {
             var rs = new DefRepo<List<KitapViewModel>>().ServiceHttpClientGet(Constants.Servis1, Constants.KitaplarGet, "?LoginToken=" + LoginGuid, "&KitapId=" + KitapId, "&SesDosyalariGetir=" + SesDosyalariGetir, "&BolumID=" + BolumID, App.Token);
             return rs.Result;

@@ -1,7 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using YoutubeExplode;
-using static Mobil.ViewModels.Shares.Icerikler;
 
 namespace Mobil.Views
 {

@@ -6,9 +6,8 @@ namespace ViewModels.ViewModels
     /// <summary>
     /// Book record; SesDosyalari holds its audio files in the order the test page plays them.
     /// </summary>
-    public class KitapViewModel
+    public partial class KitapViewModel
     {
-        public int KitapId { get; set; }
         public int KategoriId { get; set; }
         public int YazarId { get; set; }
         public int SeriId { get; set; }
@@ -24,7 +23,6 @@ namespace ViewModels.ViewModels
         public string? Kapak { get; set; }
         public string? Dosya { get; set; }
         public bool Pasif { get; set; }
-        public int Sira { get; set; }
         public bool Yayinevi { get; set; }
         public bool SesDosyasi { get; set; }
         public bool Avaz { get; set; }
@@ -34,9 +32,5 @@ namespace ViewModels.ViewModels
         public decimal? Ucret { get; set; }
         public int? IndirimOrani { get; set; }
         public int? Video { get; set; }
-        /// <summary>
-        /// Left null unless set, so readers must expect a missing list.
-        /// </summary>
-        public List<KitapSesDosyalariViewModel> SesDosyalari { get; set; }
     }
 }

@@ -1,8 +1,6 @@
-using Mobil.Model.NormalModels;
 using Mobil.Model.PageViewModels;
 using Mobil.Resources;
 using Mobil.Views.AnaSayfa;
-using Mobil.Views.DilBolumu;
 using Mobil.Views.Player;
 using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Pages;

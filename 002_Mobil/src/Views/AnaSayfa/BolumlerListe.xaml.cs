@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using ViewModels.ViewModels;
 using Xamarin.Forms;

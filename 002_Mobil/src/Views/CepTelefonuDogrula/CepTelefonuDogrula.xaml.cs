@@ -11,7 +11,6 @@ using ViewModels.ViewModels;
 using Mobil.Views.AnaSayfa;
 using Mobil.Model;
 using Rg.Plugins.Popup.Services;
-using MobileFrameWork.Interfaces;
 
 namespace Mobil.Views.CepTelefonuDogrula
 {

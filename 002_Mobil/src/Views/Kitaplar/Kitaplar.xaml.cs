@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using MobileFrameWork.Animations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Mobil.Model;

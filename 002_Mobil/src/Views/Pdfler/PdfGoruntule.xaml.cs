@@ -1,5 +1,4 @@
 using Mobil.Resources;
-using Mobil.Views.TemelSayfalar;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -2,18 +2,13 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ViewModels.ViewModels;
-using MobileFrameWork.Helpers;
-using MobileFrameWork.MobileInterfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Services;
 using CarouselView.FormsPlugin.Abstractions;
-using Rg.Plugins.Popup.Extensions;
-using ViewModels.MyViewsModels;
 using Mobil.Model.PageViewModels;
 using Mobil.Views.PopupSayfaUstMenu;
-using MobileFrameWork.Helpers.IcerikHelpers;
 using MediaManager;
 
 namespace Mobil.Views.SatirSec

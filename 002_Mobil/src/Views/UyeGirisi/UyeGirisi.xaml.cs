@@ -319,7 +319,7 @@ namespace Mobil.Views.UyeGirisi
             // Only emptiness is checked here. Format checks, if any, happen at the server.
             if (string.IsNullOrEmpty(KullaniciAdi.Text) || string.IsNullOrEmpty(Sifre.Text))
             {
-                await Fonksiyonlar.PopupAc("Albera Telravan", Resources.AppResources.emailadresivesifregiriniz);
+                await Fonksiyonlar.PopupAc("Albera Telravan", Mobil.Resources.AppResources.emailadresivesifregiriniz);
             }
             else
             {
