@@ -16,7 +16,7 @@ namespace ViewModels.Constants
         /// Endpoint paths below are relative and are appended to this address, which therefore has
         /// to keep its trailing slash.
         /// </summary>
-        public static string Servis1Link { get; } = "https://app.learning-service.example/api/";
+        public static string Servis1Link { get; } = System.Environment.GetEnvironmentVariable("SERVIS1_LINK") ?? "https://app.learning-service.example/api/";
         public static string Servis1KullaniciAdi { get; } = "YOUR_SERVICE_USERNAME";
         /// <summary>
         /// The credentials are compiled into the assembly, so changing them means rebuilding.
