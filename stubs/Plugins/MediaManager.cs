@@ -50,6 +50,8 @@ namespace MediaManager
 
         public Task Stop()
         {
+            if (Queue.Current != null)
+                Console.WriteLine("media: stopped");
             SetPosition(TimeSpan.Zero);
             SetState(MediaPlayerState.Stopped);
             return Task.CompletedTask;

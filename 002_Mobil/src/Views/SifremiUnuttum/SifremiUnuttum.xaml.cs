@@ -151,14 +151,14 @@ namespace Mobil.Views.SifremiUnuttum
             }
             else if (new Fonksiyonlar.Fonksiyonlar().SifreDegistir(_email, _cep, YeniSifreText.Text))
             {
-                if (new Fonksiyonlar.Fonksiyonlar().GirisYap(new GirisModel
+                if ((await new Fonksiyonlar.Fonksiyonlar().GirisYap(new GirisModel
                 {
                     CihazID = App.CihazId,
                     Email = KullaniciAdi.Text,
                     Sifre = YeniSifreText.Text,
                     IsMobile = true,
                     OneSignalPlayerID = ""
-                }).Result.Sonuc)
+                })).Sonuc)
                 {
                 
 
