@@ -101,7 +101,7 @@ namespace Mobil.Views.AltMenu
 
         }
 
-        private async void DilDegistirClicked(object sender, EventArgs e)
+        private void DilDegistirClicked(object sender, EventArgs e)
         {
             if (DilSec.SelectedItem != null)
             {
