@@ -30,9 +30,9 @@ namespace LearningService
             builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
             // Request logs would bury the SMS lines it writes.
             builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
-            var veri = JsonSerializer.Deserialize<Veri>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
+            builder.Services.AddSingleton(JsonSerializer.Deserialize<Veri>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json"))));
             var app = builder.Build();
-            new Servis(veri).Esle(app);
+            new Servis(app.Services.GetRequiredService<Veri>()).Esle(app);
             return app;
         }
 

@@ -3,6 +3,8 @@ using MediaManager.Player;
 using Mobil.Model;
 using Mobil.Views;
 using Rg.Plugins.Popup.Services;
+using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 using static Mobil.Tests.Telefonla;
@@ -16,10 +18,15 @@ namespace Mobil.Tests
     public class IsTestleri
     {
         [Fact]
-        public void Baslangic_KayitliGirisleAnaSayfaAcilir()
+        public void Baslangic_ResimOnbellegiSilinir_KayitliGirisleAnaSayfa()
         {
+            var onbellek = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), ".config", ".isolated-storage", "ImageLoaderCache");
+            Directory.CreateDirectory(onbellek);
+            File.WriteAllText(Path.Combine(onbellek, "kapak.png"), "");
+
             var app = Girisli();
 
+            Assert.Empty(Directory.GetFiles(onbellek));
             Assert.IsType<Views.AnaSayfa.AnaSayfa>(app.MainPage);
             Assert.NotNull(App.Token);
             Assert.Contains("التحية", Ekran());
@@ -122,7 +129,8 @@ namespace Mobil.Tests
             Assert.Equal("905325555555", Oku(db => db.Get<Uye>(3).Text));
             Assert.Empty(PopupNavigation.Instance.PopupStack);
             Assert.IsType<Views.AnaSayfa.AnaSayfa>(app.MainPage);
-            Assert.False(new Fonksiyonlar.Fonksiyonlar().GirisYap(new ViewModels.ViewModels.GirisModel { Email = "ayse@ornek.example", Sifre = "ayse123" }).Result.Sonuc && App.CepDogrulaAsamasi);
+            new Fonksiyonlar.Fonksiyonlar().GirisYap(new ViewModels.ViewModels.GirisModel { Email = "ayse@ornek.example", Sifre = "ayse123" }).Wait();
+            Assert.False(App.CepDogrulaAsamasi);
         }
 
         [Fact]
@@ -135,10 +143,23 @@ namespace Mobil.Tests
             Assert.Contains("التعارف", ekran);
             Assert.Contains("carousel OnemliGramerKurallari\n    item 1 (current)\n      [12] tap BolumAc\n        label BolumAdiAR \"تصريف الفعل\"", ekran);
             Assert.Contains("حوار اليوم", ekran);
+            Dokun("EnOnemliKaliplarkitapResim");
+            Assert.Contains("Fiil Çekim Tablosu", Ekran());
+            Dokun("GeriBtn");
             Dokun("8");
             Assert.IsType<Views.Player.Player>(Ustteki);
             Assert.Contains("label Baslik \"التعارف\"", Ekran());
             Assert.Contains("من أين أنت؟", Ekran());
+        }
+
+        [Fact]
+        public void AnaSayfa_BugunDiyalogYokkenKartGizlenir()
+        {
+            Girisli();
+            ServisVerisi.GununDiyaloglari.RemoveAll(x => x.GunFarki == 0);
+
+            YenidenBaslat();
+            Assert.DoesNotContain("GununDiyalogu", Ekran());
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using LearningService;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Mobil;
 using Mobil.Model;
@@ -94,6 +95,11 @@ namespace Mobil.Tests
             _servis = Servis.Olustur(new[] { "--urls", Url });
             _servis.Start();
         }
+
+        /// <summary>
+        /// The data the running service answers from.
+        /// </summary>
+        public static Veri ServisVerisi => _servis.Services.GetRequiredService<Veri>();
 
         public static void ServisiDurdur()
         {
