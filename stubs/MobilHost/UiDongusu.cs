@@ -82,12 +82,12 @@ namespace MobilHost
 
         public override SynchronizationContext CreateCopy() => this;
 
-        public void Calistir(Action is_) => Send(_ => is_(), null);
+        public void Calistir(Action islem) => Send(_ => islem(), null);
 
-        public T Calistir<T>(Func<T> is_)
+        public T Calistir<T>(Func<T> islem)
         {
             T sonuc = default;
-            Send(_ => sonuc = is_(), null);
+            Send(_ => sonuc = islem(), null);
             return sonuc;
         }
 

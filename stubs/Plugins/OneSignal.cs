@@ -17,13 +17,7 @@ namespace Com.OneSignal
     {
         public static OneSignal Current { get; } = new OneSignal();
 
-        public string AppId { get; private set; }
-
-        public OneSignal StartInit(string appId)
-        {
-            AppId = appId;
-            return this;
-        }
+        public OneSignal StartInit(string appId) => this;
 
         public void EndInit()
         {

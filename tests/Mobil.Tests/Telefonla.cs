@@ -113,11 +113,13 @@ namespace Mobil.Tests
         public static void Sessiz() => Telefon.Ui.Sessizlik(TimeSpan.FromSeconds(1.25), TimeSpan.FromSeconds(10));
 
         /// <summary>
-        /// What the screen shows, as the phone stand-in prints it.
+        /// What the screen shows, as the phone stand-in prints it; an exception no code caught on
+        /// the UI thread, which would crash a phone, fails the test.
         /// </summary>
         public static string Ekran()
         {
             Sessiz();
+            Assert.Empty(Telefon.Ui.Hatalar);
             return Telefon.Ui.Calistir(Ekrani.Oku);
         }
 
@@ -141,7 +143,7 @@ namespace Mobil.Tests
 
         public static string SonSmsKodu => Regex.Match(Cikti, @"SMS to \d+: (\d{6})", RegexOptions.RightToLeft).Groups[1].Value;
 
-        public static T UI<T>(Func<T> is_) => Telefon.Ui.Calistir(is_);
+        public static T UI<T>(Func<T> islem) => Telefon.Ui.Calistir(islem);
 
         public static Xamarin.Forms.Page Ustteki => UI(() => MobilHost.Ekran.Ustteki);
 
