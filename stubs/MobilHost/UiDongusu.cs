@@ -82,8 +82,6 @@ namespace MobilHost
 
         public override SynchronizationContext CreateCopy() => this;
 
-        public void Calistir(Action islem) => Send(_ => islem(), null);
-
         public T Calistir<T>(Func<T> islem)
         {
             T sonuc = default;

@@ -143,9 +143,7 @@ namespace Mobil.Tests
 
         public static string SonSmsKodu => Regex.Match(Cikti, @"SMS to \d+: (\d{6})", RegexOptions.RightToLeft).Groups[1].Value;
 
-        public static T UI<T>(Func<T> islem) => Telefon.Ui.Calistir(islem);
-
-        public static Xamarin.Forms.Page Ustteki => UI(() => MobilHost.Ekran.Ustteki);
+        public static Xamarin.Forms.Page Ustteki => Telefon.Ui.Calistir(() => MobilHost.Ekran.Ustteki);
 
         public static T Oku<T>(Func<SQLiteConnection, T> sorgu)
         {
