@@ -144,6 +144,23 @@ namespace Mobil.Tests
         }
 
         [Fact]
+        public void Player_UzunListedenKalanKonumKisaListedeIlkCumleyeDoner()
+        {
+            Girisli();
+            Dokun("CumlelerCont");
+            Dokun("SatirSecBtn");
+            Yaz("AraText", "8");
+            Dokun("Ara");
+            Dokun("4");
+            Dokun("GeriBtn");
+
+            Dokun("KitaplarCont");
+            Dokun("CalBtn");
+            Assert.Contains("item 1 (current)", Ekran());
+            Assert.Equal("https://app.learning-service.example/ses/1-8.mp3", MediaManager.CrossMediaManager.Current.Queue.Current.MediaUri);
+        }
+
+        [Fact]
         public void Aramalar_KitapAdinaVeTurkceBolumAdina()
         {
             Girisli();

@@ -106,7 +106,8 @@ namespace Mobil.Views.Player
         }
 
         /// <summary>
-        /// Builds the sentence list and moves to the position kept for this book and chapter.
+        /// Builds the sentence list and moves to the position kept for this book and chapter, or to the
+        /// first sentence when the kept position lies past this list.
         /// </summary>
         [Obsolete]
         async Task Listele()
@@ -118,7 +119,7 @@ namespace Mobil.Views.Player
             try
             {
                 var kayit = await App.Database.KitapGetNoteAsync(_kitapID ?? 0, _bolumID);
-                Cumleler.Position = kayit == null ? 0 : kayit.CarouselPosition;
+                Cumleler.Position = kayit == null || kayit.CarouselPosition >= _vm.MyItemsSource.Count ? 0 : kayit.CarouselPosition;
             }
             catch (Exception) { }
         }
