@@ -1,3 +1,5 @@
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using MobileFrameWork;
 using MVCFramework;
 using System;
@@ -21,17 +23,22 @@ namespace Mobil.Tests
         [Fact]
         public void DefRepo_GetPostDosya_ServisListesi()
         {
-            ServisiBaslat();
+            // The app posts no file, so the test's service takes one here.
+            ServisiBaslat(servis => servis.MapPost("/api/WS_Dosya/Post", async (HttpRequest r) => (await r.ReadFormAsync()).Files.Count == 1 ? Results.Ok() : Results.BadRequest()));
+            var repo = new DefRepo<List<PdfViewModel>>();
 
-            var pdfler = new DefRepo<List<PdfViewModel>>().ServiceHttpClientGet(Constants.Servis1, Constants.PdflerGet, "?KitapId=2").Result;
+            var pdfler = repo.ServiceHttpClientGet(Constants.Servis1, Constants.PdflerGet, "?KitapId=2").Result;
+            var yine = repo.ServiceHttpClientGet(Constants.Servis1, Constants.PdflerGet, "?KitapId=1").Result;
             var giris = new DefRepo<GirisSonucViewModel>().ServiceHttpClientPost(Constants.Servis1, Constants.GirisYapPost, new GirisModel { Email = "ali@ornek.example", Sifre = "ali123", Dil = "tr" }).Result;
-            var dosya = new MultipartFormDataContent { { new StringContent("pdf"), "dosya", "a.pdf" } };
+            MultipartFormDataContent Dosya() => new MultipartFormDataContent { { new StringContent("pdf"), "dosya", "a.pdf" } };
 
             Assert.Equal(new[] { "Dil Bilgisi Tabloları", "Fiil Çekim Tablosu" }, pdfler.Select(x => x.Baslik_TR));
+            Assert.Equal(new[] { "Konuşma Kılavuzu Özeti", "Kelime Listesi" }, yine.Select(x => x.Baslik_TR));
             Assert.True(giris.Sonuc);
             Assert.Equal("Kaya", giris.Soyisim);
-            Assert.NotNull(new DefRepo<string>().ServiceHttpClientFilePost(Constants.Servis1, "WS_Dosya/Post", dosya, null, null).Result);
-            Assert.Null(new DefRepo<string>().ServiceHttpClientFilePost("Yok", "WS_Dosya/Post", dosya, null, null).Result);
+            Assert.NotNull(new DefRepo<string>().ServiceHttpClientFilePost(Constants.Servis1, "WS_Dosya/Post", Dosya(), null, null).Result);
+            Assert.Null(new DefRepo<string>().ServiceHttpClientFilePost(Constants.Servis1, "WS_Yok/Post", Dosya(), null, null).Result);
+            Assert.Null(new DefRepo<string>().ServiceHttpClientFilePost("Yok", "WS_Dosya/Post", Dosya(), null, null).Result);
             var servisler = new ServicesList();
             Assert.Equal(Constants.Servis1Link, servisler.Services("Servis1").URL);
             Assert.Equal("", servisler.Services("Servis2").URL);

@@ -89,10 +89,11 @@ namespace Mobil.Tests
             return app;
         }
 
-        public static void ServisiBaslat()
+        public static void ServisiBaslat(Action<WebApplication> ekle = null)
         {
             ServisiDurdur();
             _servis = Servis.Olustur(new[] { "--urls", Url });
+            ekle?.Invoke(_servis);
             _servis.Start();
         }
 

@@ -15,8 +15,8 @@ namespace MobileFrameWork
     {
         Classes CLS = new Classes();
         /// <summary>
-        /// One client per repository instance; its default Authorization header is shared by every
-        /// request it sends.
+        /// The client of the current request; each request makes its own and sets its default
+        /// Authorization header.
         /// </summary>
         HttpClient Client = new HttpClient(new HttpClientHandler());
         ServicesList.ServiceAttributes Service = new ServicesList.ServiceAttributes();
@@ -75,16 +75,15 @@ namespace MobileFrameWork
 
             await ServicesUrlCreate(servicesName, Link, prm1, prm2, prm3, prm4);
 
-            // The client is disposed when the block ends, so each instance can make only one
-            // request.
-            using (Client = Client)
+            // The client is disposed when the block ends; the next request makes a new one.
+            using (Client = new HttpClient(new HttpClientHandler()))
             {
                 await HttpClientAuthorization();
 
                 // .Result blocks the calling thread until the response arrives before the body is
                 // read.
-                string apiResponse = await Client.GetAsync(Service.URL).Result.Content.ReadAsStringAsync();
-                // The status code is not checked; an error body is deserialized as if it were T.
+                string apiResponse = await Client.GetAsync(Service.URL).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync();
+                // An error status throws instead of its body being deserialized as T.
                 return JsonConvert.DeserializeObject<T>(apiResponse);
             }
         }
@@ -96,7 +95,7 @@ namespace MobileFrameWork
         {
             await ServicesUrlCreate(servicesName, Link, prm1, null, null, null);
 
-            using (Client = Client)
+            using (Client = new HttpClient(new HttpClientHandler()))
             {
                 await HttpClientAuthorization();
 
@@ -104,7 +103,7 @@ namespace MobileFrameWork
                 string stringPost = JsonConvert.SerializeObject(PostModel);
                 StringContent content = new StringContent(stringPost, Encoding.UTF8, "application/json");
 
-                string apiResponse = await Client.PostAsync(Service.URL, content).Result.Content.ReadAsStringAsync();
+                string apiResponse = await Client.PostAsync(Service.URL, content).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync();
                 return JsonConvert.DeserializeObject<T>(apiResponse);
             }
         }
@@ -117,19 +116,18 @@ namespace MobileFrameWork
             {
                 await ServicesUrlCreate(servicesName, Link, prm1, null, null, null);
 
-                using (Client = Client)
+                using (Client = new HttpClient(new HttpClientHandler()))
                 {
                     await HttpClientAuthorization();
 
-                    await Client.PostAsync(Service.URL, FileList);
-                    // A fixed non-null string marks that the upload call completed; the response
-                    // status is not checked.
+                    (await Client.PostAsync(Service.URL, FileList)).EnsureSuccessStatusCode();
+                    // A fixed non-null string marks that the upload succeeded.
                     return "dasd";
                 }
             }
             catch (Exception)
             {
-                // Any failure, including a disposed client, yields null.
+                // Any failure, including an error status, yields null.
                 return null;
             }
 
