@@ -123,7 +123,7 @@ namespace MobilHost
             while (true)
             {
                 var bos = Volatile.Read(ref _bekleyen) == 0 && (Volatile.Read(ref _zamanlayicilar) == 0 || basla.Elapsed > sinir);
-                if (bos && Stopwatch.GetElapsedTime(Interlocked.Read(ref _sonIs)) >= sure)
+                if (bos && (Stopwatch.GetElapsedTime(Interlocked.Read(ref _sonIs)) >= sure || basla.Elapsed > sinir))
                     return;
                 Thread.Sleep(20);
             }

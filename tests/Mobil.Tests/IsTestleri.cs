@@ -6,6 +6,8 @@ using Rg.Plugins.Popup.Services;
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Web;
 using Xunit;
 using static Mobil.Tests.Telefonla;
 
@@ -83,6 +85,7 @@ namespace Mobil.Tests
             Assert.DoesNotContain("TwitterBtn", ekran);
             Yaz("KullaniciAdi", "ali@ornek.example");
             Yaz("Sifre", "ali123");
+            Assert.Contains("entry Sifre \"******\"", Ekran());
             Dokun("GirisBtn");
 
             Assert.IsType<Views.AnaSayfa.AnaSayfa>(app.MainPage);
@@ -101,12 +104,12 @@ namespace Mobil.Tests
             Yaz("Cep", "90 500 111 22 33");
             Dokun("SifreGuncelleBtn");
             Yaz("DogrulamaKoduText", SonSmsKodu);
-            Yaz("YeniSifreText", "yeni789");
+            Yaz("YeniSifreText", "yeni+789&x");
             Dokun("YeniSifreKaydetBtn");
 
             Assert.Empty(PopupNavigation.Instance.PopupStack);
             Assert.IsType<Views.AnaSayfa.AnaSayfa>(app.MainPage);
-            Assert.Equal("yeni789", Oku(db => db.Get<Uye>(2).Text));
+            Assert.Equal("yeni+789&x", Oku(db => db.Get<Uye>(2).Text));
         }
 
         [Fact]
@@ -323,13 +326,17 @@ namespace Mobil.Tests
         public void Pdfler_KitabinPdfleri_GoruntuleyiciAcar()
         {
             Girisli();
+            var link = "https://app.learning-service.example/pdf/1 özet & notlar.pdf";
+            ServisVerisi.Pdfler[0].Dosya = link;
             Dokun("kitapResim");
 
             Assert.Contains("Kelime Listesi", Ekran());
             Dokun("2");
             var ekran = Ekran();
             Assert.Contains("label Baslik \"ملخص دليل المحادثة\"", ekran);
-            Assert.Contains("Url=https://app.learning-service.example/pdf/1-ozet.pdf&CihazID=" + App.CihazId, ekran);
+            var adres = HttpUtility.ParseQueryString(new Uri(Regex.Match(ekran, @"web view pdfView (\S+)").Groups[1].Value).Query);
+            Assert.Equal(link, adres["Url"]);
+            Assert.Equal(App.CihazId, adres["CihazID"]);
         }
 
         [Fact]

@@ -1,7 +1,11 @@
 using Mobil.Data;
 using Mobil.Model;
 using Mobil.Model.PageViewModels;
+using MediaManager;
+using MediaManager.Player;
 using Mobil.Views;
+using MobilHost;
+using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -30,12 +34,47 @@ namespace Mobil.Tests
         }
 
         [Fact]
-        public void Baslangic_KayitliGirisReddedilinceTanitim()
+        public void Baslangic_KayitliGirisReddedilinceVeServisYokkenTanitim()
         {
             var app = Baslat(new Uye { ID = 1, Text = "ali@ornek.example" }, new Uye { ID = 2, Text = "eski" });
 
             Assert.IsType<Tanitim>(app.MainPage);
             Assert.Null(App.Token);
+            ServisiDurdur();
+            Assert.IsType<Tanitim>(YenidenBaslat().MainPage);
+            Assert.Contains("TanitimiGec", Ekran());
+        }
+
+        [Fact]
+        public void SayfaYenidenGorununceTekDokunusTekPopupAcar()
+        {
+            void YenidenGorunur(Xamarin.Forms.Page sayfa) => Telefon.Ui.Calistir(() => { sayfa.SendDisappearing(); sayfa.SendAppearing(); return 0; });
+
+            YenidenGorunur(Baslat().MainPage);
+            Dokun("BildirimClick");
+            Assert.Single(PopupNavigation.Instance.PopupStack);
+
+            YenidenGorunur(Girisli().MainPage);
+            Dokun("GununDiyalogu");
+            Assert.Single(PopupNavigation.Instance.PopupStack);
+            Dokun("GeriBtn");
+            Dokun("EnOnemliKaliplarkitapResim");
+            Assert.Single(PopupNavigation.Instance.PopupStack);
+        }
+
+        [Fact]
+        public void SonEklenenler_BaskaSayfaCalarkenSecilenCumleCalar()
+        {
+            Girisli();
+            Dokun("KitaplarCont");
+            Dokun("CalBtn");
+            Assert.Equal(MediaPlayerState.Playing, CrossMediaManager.Current.State);
+
+            Telefon.Ui.Calistir(() => PopupNavigation.Instance.PushAsync(new Views.SonEklenenler.SonEklenenler()));
+            Dokun("3");
+            Ekran();
+            Assert.Equal("إيقاف", App.AktifButon.Text);
+            Assert.Equal("https://app.learning-service.example/ses/1-7.mp3", CrossMediaManager.Current.Queue.Current.MediaUri);
         }
 
         [Fact]

@@ -98,23 +98,27 @@ namespace Mobil.Fonksiyonlar
             var Sifre = await App.Database.GetNoteAsync(2);
             var CepNo = await App.Database.GetNoteAsync(3);
             var nn = new DefRepo<GirisSonucViewModel>().ServiceHttpClientPost(Constants.Servis1, Constants.GirisYapPost, new GirisModel { Email = Email == null ? "" : Email.Text, Sifre = Sifre == null ? "" : Sifre.Text, CihazID = App.CihazId, IsMobile = true, OneSignalPlayerID = userID, CepTelefonu = CepNo == null ? "" : CepNo.Text, Dil = App.Dil }, "", null);
-            App.SifreDegistirmeYetkisi = nn.Result.SifreDegistirmeYetkisi;
-            if (nn.Result.Sonuc)
+            try
             {
-                App.Token = nn.Result.Token;
-                App.BildirimSayisi = nn.Result.BildirimSayisi;
-                Application.Current.MainPage = new Views.AnaSayfa.AnaSayfa();
+                App.SifreDegistirmeYetkisi = nn.Result.SifreDegistirmeYetkisi;
+                if (nn.Result.Sonuc)
+                {
+                    App.Token = nn.Result.Token;
+                    App.BildirimSayisi = nn.Result.BildirimSayisi;
+                    Application.Current.MainPage = new Views.AnaSayfa.AnaSayfa();
+                }
+                else
+                {
+                    Application.Current.MainPage = new Views.Tanitim();
+                }
             }
-            else
-            {
-                Application.Current.MainPage = new Views.Tanitim();
-            }
+            catch (Exception) { Application.Current.MainPage = new Views.Tanitim(); }
         }
         public async Task<string> SmsIste(string Email, string Cep)
         {
             try
             {
-                return (await new DefRepo<string>().ServiceHttpClientGet(Constants.Servis1, Constants.SmsGet, "?CihazId=" + App.CihazId, "&Email=" + Email, "&Cep=" + Cep)).ToString();
+                return (await new DefRepo<string>().ServiceHttpClientGet(Constants.Servis1, Constants.SmsGet, "?CihazId=" + App.CihazId, "&Email=" + Uri.EscapeDataString(Email), "&Cep=" + Uri.EscapeDataString(Cep))).ToString();
             }
             catch (Exception) { return ""; }
         }
@@ -130,7 +134,7 @@ namespace Mobil.Fonksiyonlar
         {
             try
             {
-                var sc = new DefRepo<bool>().ServiceHttpClientGet(Constants.Servis1, Constants.SifreDegistirGet, "?CihazId=" + App.CihazId, "&Email=" + Email, "&Cep=" + Cep, "&Sifre=" + Sifre);
+                var sc = new DefRepo<bool>().ServiceHttpClientGet(Constants.Servis1, Constants.SifreDegistirGet, "?CihazId=" + App.CihazId, "&Email=" + Uri.EscapeDataString(Email), "&Cep=" + Uri.EscapeDataString(Cep), "&Sifre=" + Uri.EscapeDataString(Sifre));
                 return sc.Result;
             }
             catch (Exception) { return false; }

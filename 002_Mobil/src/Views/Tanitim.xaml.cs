@@ -47,8 +47,9 @@ namespace Mobil.Views
 
                 BildirimSayisi.Text = "0";
             }
-            // OnAppearing runs each time the page appears, so each visit adds another tap
-            // recognizer to the same BoxView.
+            // OnAppearing runs each time the page appears, so the last visit's tap recognizer is
+            // cleared before it is added again.
+            BildirimClick.GestureRecognizers.Clear();
             BildirimClick.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(async () =>

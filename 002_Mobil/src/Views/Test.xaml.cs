@@ -135,9 +135,7 @@ namespace Mobil.Views
             }
             else if (currentPlayerState == MediaPlayerState.Playing)
             {
-                // Only the seconds component is tested, so a duration of exactly whole minutes
-                // leaves the maximum unchanged.
-                if (CrossMediaManager.Current.Duration.Seconds > 0)
+                if (CrossMediaManager.Current.Duration.TotalSeconds > 0)
                     SliderSongPlayDisplay.Maximum = CrossMediaManager.Current.Duration.TotalSeconds;
             }
         }

@@ -48,10 +48,13 @@ namespace Mobil.Model.PageViewModels
                 {
                     await CrossMediaManager.Current.Stop();
 
-                    // _buton is null until the first play, so this branch needs an earlier play
-                    // from this view model.
-                    _buton.Text = Resources.AppResources.dinle;
-                    _buton.BackgroundColor = Xamarin.Forms.Color.Black;
+                    // _buton is null until the first play from this view model; another page's
+                    // playback has no button here to reset.
+                    if (_buton != null)
+                    {
+                        _buton.Text = Resources.AppResources.dinle;
+                        _buton.BackgroundColor = Xamarin.Forms.Color.Black;
+                    }
                     _isRunning = false;
                     if (_sesDosyasi == ((KitapSesDosyalariViewModel)e).Dosya)
                         ayniDosya = true;

@@ -86,8 +86,9 @@ namespace Mobil.Views.AnaSayfa
             // Assumes MyItemsSource has at least one item and that it is a KitapViewModel;
             // otherwise this throws outside any try.
             EnOnemliKaliplarkitapResim.Source = (_vm.MyItemsSource.FirstOrDefault() as KitapViewModel).EnOnemliGramerKurallariResim;
-            // OnAppearing runs every time the page shows, so each visit adds another tap
-            // recognizer to the same views.
+            // OnAppearing runs every time the page shows, so the recognizers of the last visit
+            // are cleared before each is added again.
+            this.GununDiyalogu.GestureRecognizers.Clear();
             this.GununDiyalogu.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(async () =>
@@ -107,6 +108,7 @@ namespace Mobil.Views.AnaSayfa
                 }),
             });
 
+            EnOnemliKaliplarkitapResim.GestureRecognizers.Clear();
             EnOnemliKaliplarkitapResim.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(async () =>

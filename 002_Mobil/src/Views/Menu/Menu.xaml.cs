@@ -116,7 +116,7 @@ namespace Mobil.Views.Menu
                     try
                     {
                         //Animate icon
-                        CikisYapikon.IsEnabled = false;
+                        CikisBtn.IsEnabled = false;
                         await CikisYapikon.RelRotateTo(360, 250, Easing.SinOut);
 
                         await MenuKapat();
@@ -125,7 +125,7 @@ namespace Mobil.Views.Menu
                         // Logout is signalled to the App-side subscriber of "AnaSayfaEkranGeriAl";
                         // this menu does not pop itself here.
                         try { MessagingCenter.Send<App, Boolean>((App)Application.Current, "AnaSayfaEkranGeriAl", true); } catch (Exception) { }
-                        CikisYapikon.IsEnabled = true;
+                        CikisBtn.IsEnabled = true;
                     }
                     catch (Exception) { }
                 })

@@ -22,9 +22,8 @@ namespace Mobil.Views.Pdfler
             InitializeComponent();
 
             PdflerSayfasi.BackgroundColor = Color.FromHex(App.SayfaRenk.ToString());
-            // Dosya and CihazId are joined into the query without encoding, so a value containing
-            // & or # alters the query.
-            pdfView.Source = "https://app.pdfviewer.example/pdfgoruntule?Url="+ PdfLink.Dosya + "&CihazID=" + App.CihazId;
+            // Dosya is encoded, so a link containing a space, & or # reaches the viewer whole.
+            pdfView.Source = "https://app.pdfviewer.example/pdfgoruntule?Url="+ Uri.EscapeDataString(PdfLink.Dosya) + "&CihazID=" + App.CihazId;
         }
 
         protected override async void OnAppearing()

@@ -205,7 +205,7 @@ namespace Mobil.Views.UyeGirisi
                 {
                     KullaniciAdi.HorizontalTextAlignment = TextAlignment.End;
                     Sifre.HorizontalTextAlignment = TextAlignment.End;
-                    Sifre.IsPassword = false;
+                    Sifre.IsPassword = true;
                 }
             }
             catch (Exception)
