@@ -344,7 +344,7 @@ namespace Mobil.Tests
         {
             Girisli();
             Dokun("MenuBtn");
-            Dokun("IlatisimBtn");
+            Dokun("IletisimBtn");
 
             var ekran = Ekran();
             Assert.Contains("Atatürk Caddesi No: 1", ekran);

@@ -45,7 +45,7 @@ namespace Mobil.Fonksiyonlar
                     {
                         var Email = await App.Database.GetNoteAsync(1);
                         var Sifre = await App.Database.GetNoteAsync(2);
-                        if (Email != null && Sifre != null && Email != null)
+                        if (Email != null && Sifre != null)
                         {
                             await App.Database.SaveNoteAsync(new Uye { ID = 1, Date = DateTime.Now, Text = Model.Email }, false);
                             await App.Database.SaveNoteAsync(new Uye { ID = 2, Date = DateTime.Now, Text = Model.Sifre }, false);
@@ -72,13 +72,13 @@ namespace Mobil.Fonksiyonlar
         }
         public async Task TokenSetAsync()
         {
-            var nss = App.Database.GetNoteAsync(1);
-            var nssy = App.Database.GetNoteAsync(2);
-            if (nss.Result == null)
+            var Email = App.Database.GetNoteAsync(1);
+            var Sifre = App.Database.GetNoteAsync(2);
+            if (Email.Result == null)
             {
                 Application.Current.MainPage = new Views.Tanitim();
             }
-            else if (nssy.Result == null)
+            else if (Sifre.Result == null)
             {
                 Application.Current.MainPage = new Views.Tanitim();
 
@@ -97,14 +97,14 @@ namespace Mobil.Fonksiyonlar
             Application.Current.MainPage = new Views.BosSayfa();
             var Sifre = await App.Database.GetNoteAsync(2);
             var CepNo = await App.Database.GetNoteAsync(3);
-            var nn = new DefRepo<GirisSonucViewModel>().ServiceHttpClientPost(Constants.Servis1, Constants.GirisYapPost, new GirisModel { Email = Email == null ? "" : Email.Text, Sifre = Sifre == null ? "" : Sifre.Text, CihazID = App.CihazId, IsMobile = true, OneSignalPlayerID = userID, CepTelefonu = CepNo == null ? "" : CepNo.Text, Dil = App.Dil }, "", null);
+            var Sonuc = new DefRepo<GirisSonucViewModel>().ServiceHttpClientPost(Constants.Servis1, Constants.GirisYapPost, new GirisModel { Email = Email == null ? "" : Email.Text, Sifre = Sifre == null ? "" : Sifre.Text, CihazID = App.CihazId, IsMobile = true, OneSignalPlayerID = userID, CepTelefonu = CepNo == null ? "" : CepNo.Text, Dil = App.Dil }, "", null);
             try
             {
-                App.SifreDegistirmeYetkisi = nn.Result.SifreDegistirmeYetkisi;
-                if (nn.Result.Sonuc)
+                App.SifreDegistirmeYetkisi = Sonuc.Result.SifreDegistirmeYetkisi;
+                if (Sonuc.Result.Sonuc)
                 {
-                    App.Token = nn.Result.Token;
-                    App.BildirimSayisi = nn.Result.BildirimSayisi;
+                    App.Token = Sonuc.Result.Token;
+                    App.BildirimSayisi = Sonuc.Result.BildirimSayisi;
                     Application.Current.MainPage = new Views.AnaSayfa.AnaSayfa();
                 }
                 else

@@ -9,10 +9,6 @@ using MediaManager;
 using MediaManager.Library;
 using MediaManager.Media;
 using MediaManager.Player;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
-using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 

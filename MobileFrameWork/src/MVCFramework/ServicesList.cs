@@ -15,21 +15,21 @@ namespace MVCFramework
             switch (ServicesName)
             {
                 case "Servis1":
-                    srv.URL = Constants.Servis1Link.ToString();
-                    srv.UserName = Constants.Servis1KullaniciAdi.ToString();
-                    srv.UserPassword = Constants.Servis1Sifre.ToString();
+                    srv.URL = Constants.Servis1Link;
+                    srv.UserName = Constants.Servis1KullaniciAdi;
+                    srv.UserPassword = Constants.Servis1Sifre;
                     break;
 
                 case "Servis2":
-                    srv.URL = Constants.Servis2Link.ToString();
-                    srv.UserName = Constants.Servis2KullaniciAdi.ToString();
-                    srv.UserPassword = Constants.Servis2Sifre.ToString();
+                    srv.URL = Constants.Servis2Link;
+                    srv.UserName = Constants.Servis2KullaniciAdi;
+                    srv.UserPassword = Constants.Servis2Sifre;
                     break;
 
                 case "Servis3":
-                    srv.URL = Constants.Servis3Link.ToString();
-                    srv.UserName = Constants.Servis3KullaniciAdi.ToString();
-                    srv.UserPassword = Constants.Servis3Sifre.ToString();
+                    srv.URL = Constants.Servis3Link;
+                    srv.UserName = Constants.Servis3KullaniciAdi;
+                    srv.UserPassword = Constants.Servis3Sifre;
                     break;
             }
             return srv;

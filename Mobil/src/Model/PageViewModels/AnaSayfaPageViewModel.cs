@@ -51,25 +51,25 @@ namespace Mobil.Model.PageViewModels
         /// </summary>
         public void VitrinKitapSec(int? KitapID)
         {
-            List<KitapViewModel> x = Fonksiyonlar.VitrinKitap(KitapID, false);
+            List<KitapViewModel> VitrinKitaplari = Fonksiyonlar.VitrinKitap(KitapID, false);
 
             // When the list is empty, a null is added here, and the next line then throws; the
             // constructor catches that exception.
-            Rs.Add(x.FirstOrDefault());
+            Rs.Add(VitrinKitaplari.FirstOrDefault());
 
             // Other screens read App.AktifKitapID, so it must be set before the PDF command runs.
-            App.AktifKitapID = x.FirstOrDefault().KitapId;
-            foreach (var item in x.FirstOrDefault().Bolumler)
+            App.AktifKitapID = VitrinKitaplari.FirstOrDefault().KitapId;
+            foreach (var item in VitrinKitaplari.FirstOrDefault().Bolumler)
             {
                 // Each chapter is wrapped in a BolumlerListe view, so the collection holds views
                 // rather than data items.
                 Bolumler.Add(new BolumlerListe(new KitapBolumViewModel { KitapID = item.KitapID, BolumAdiTR = item.BolumAdiTR, BolumAdiAR = item.BolumAdiAR, BolumID = item.BolumID }));
             }
-            foreach (var item in x.FirstOrDefault().OnemliGrammerKurallari)
+            foreach (var item in VitrinKitaplari.FirstOrDefault().OnemliGrammerKurallari)
             {
                 OnemliGrammerKurallari.Add(new BolumlerListe(new KitapBolumViewModel { KitapID = item.KitapID, BolumAdiTR = item.BolumAdiTR, BolumAdiAR = item.BolumAdiAR, BolumID = item.BolumID }));
             }
-            foreach (var item in x.FirstOrDefault().GununDiyalogu)
+            foreach (var item in VitrinKitaplari.FirstOrDefault().GununDiyalogu)
             {
                 GununDiyalogu.Add(new KitapSesDosyalariViewModel
                 {

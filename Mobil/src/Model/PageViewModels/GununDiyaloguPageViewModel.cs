@@ -59,7 +59,7 @@ namespace Mobil.Model.PageViewModels
                         // Cleared and refilled in place so the same collection instance can be
                         // handed to the player each time.
                         GununDiyalogu.Clear();
-                        foreach (var item1 in Fonksiyonlar.GununDiyaloguSesDosyalari(((GununDiyaloguListeViewModel)e).TextTarih).Result)
+                        foreach (var item1 in Fonksiyonlar.GununDiyaloguSesDosyalari(tarih).Result)
                         {
                             GununDiyalogu.Add(item1);
                         }

@@ -107,18 +107,18 @@ namespace Mobil.Views.AltMenu
             {
                 // Picks the first neutral culture whose English name contains the picker text, so
                 // the item strings must stay English language names; First throws if none matches.
-                CultureInfo arabic = CultureInfo.GetCultures(CultureTypes.NeutralCultures).ToList().First(element => element.EnglishName.Contains(DilSec.SelectedItem.ToString()));
-                Thread.CurrentThread.CurrentUICulture = arabic;
-                AppResources.Culture = arabic;
+                CultureInfo dil = CultureInfo.GetCultures(CultureTypes.NeutralCultures).ToList().First(element => element.EnglishName.Contains(DilSec.SelectedItem.ToString()));
+                Thread.CurrentThread.CurrentUICulture = dil;
+                AppResources.Culture = dil;
 
                 // The task is not awaited; reading Result below blocks this thread until the
                 // lookup finishes.
-                Task<Model.Dil> dillist = App.Database.GetDilAsync(1);
+                Task<Model.Dil> kayitliDil = App.Database.GetDilAsync(1);
 
                 // A stored row with ID 1 is saved with the flag false; otherwise it is saved with
                 // true. The save calls are not awaited, so the page reload can run before they
                 // complete.
-                if (dillist != null && dillist.Result != null)
+                if (kayitliDil != null && kayitliDil.Result != null)
                 {
                     App.Database.SaveDilAsync(new Model.Dil() { ID = 1, Lang = DilSec.SelectedItem.ToString() }, false);
                 }

@@ -33,7 +33,7 @@ namespace Mobil.Views.AnaSayfa
                 });
             }
 
-            try { App.Dil = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower().ToString(); } catch (Exception) { }
+            try { App.Dil = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower(); } catch (Exception) { }
             // Null asks the view model for its default book; the KitapGoster message later
             // rebuilds it with a chosen book id.
             this.BindingContext = this._vm = new AnaSayfaPageViewModel(null);

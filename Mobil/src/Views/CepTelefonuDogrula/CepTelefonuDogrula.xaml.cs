@@ -22,7 +22,7 @@ namespace Mobil.Views.CepTelefonuDogrula
         // fonksiyonlar
         Fonksiyonlar.Fonksiyonlar Fonksiyonlar = new Mobil.Fonksiyonlar.Fonksiyonlar();
         // sms kodu
-        private string _smskKod { get; set;}="";
+        private string _smsKod { get; set;}="";
         // cep telefonu
         private string _cep { get; set; } = "";
         // main
@@ -67,7 +67,7 @@ namespace Mobil.Views.CepTelefonuDogrula
             {
                 if (_smsCounter<5)
                 {
-                    _smskKod = await new Mobil.Fonksiyonlar.Fonksiyonlar().BilgileriKaydetSmsGet(Cep.Text.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", ""));
+                    _smsKod = await new Mobil.Fonksiyonlar.Fonksiyonlar().BilgileriKaydetSmsGet(Cep.Text.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", ""));
                     _smsCounter++;
                     await Task.Delay(1000);
                     cepFrame.IsVisible = false;
@@ -93,11 +93,11 @@ namespace Mobil.Views.CepTelefonuDogrula
         private async void Dogrula_Clicked(object sender, EventArgs e)
         {
             Uye Email = await App.Database.GetNoteAsync(1);
-            Uye s = await App.Database.GetNoteAsync(2);
+            Uye Sifre = await App.Database.GetNoteAsync(2);
 
-            if (_smskKod == DogrulamaKoduText.Text)
+            if (_smsKod == DogrulamaKoduText.Text)
             {
-                Fonksiyonlar.BilgileriGuncelle(new UyeBilgileriViewModel { Email=Email.Text, Sifre=s.Text, Cep=Cep.Text.Replace("+","").Replace("(", "").Replace(")", "").Replace("-", "").Replace(" ",""),Isim=isimText.Text,Soyisim=soyisimText.Text });
+                Fonksiyonlar.BilgileriGuncelle(new UyeBilgileriViewModel { Email=Email.Text, Sifre=Sifre.Text, Cep=Cep.Text.Replace("+","").Replace("(", "").Replace(")", "").Replace("-", "").Replace(" ",""),Isim=isimText.Text,Soyisim=soyisimText.Text });
                 var LoginCheckCep = App.Database.GetNoteAsync(3);
                 if (LoginCheckCep != null && LoginCheckCep.Result != null)
                 {

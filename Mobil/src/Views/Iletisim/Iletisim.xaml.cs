@@ -18,7 +18,7 @@ namespace Mobil.Views.Iletisim
             InitializeComponent();
             // This replaces the Black background set in XAML. App.SayfaRenk's text form must be a
             // hex colour string for FromHex to parse it.
-            iletisiSayfasi.BackgroundColor = Color.FromHex(App.SayfaRenk.ToString());
+            iletisimSayfasi.BackgroundColor = Color.FromHex(App.SayfaRenk.ToString());
         }
         #endregion
         protected override async void OnAppearing()

@@ -59,19 +59,19 @@ namespace Mobil.Views.Menu
                     catch (Exception) { }
                 })
             });
-            IlatisimBtn.GestureRecognizers.Add(new TapGestureRecognizer
+            IletisimBtn.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(async () =>
                 {
                     try
                     {
-                        IlatisimBtn.IsEnabled = false;
+                        IletisimBtn.IsEnabled = false;
                         App.SayfaBasligi = Mobil.Resources.AppResources.iletisim;
                         await iletisimikon.RelRotateTo(360, 250, Easing.SinOut);
                         await MenuKapat();
                         await PopupNavigation.Instance.PopAllAsync();
                         await PopupNavigation.Instance.PushAsync(new Iletisim.Iletisim(), true);
-                        IlatisimBtn.IsEnabled = true;
+                        IletisimBtn.IsEnabled = true;
                     }
                     catch (Exception) { }
                 })

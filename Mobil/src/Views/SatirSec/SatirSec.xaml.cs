@@ -77,7 +77,7 @@ namespace Mobil.Views.SatirSec
                     // Matches by substring of the section number as text, so searching "1" also
                     // keeps 10, 12, 21 and so on. The filter reads App.SiraAraText, which the
                     // text-changed handler updates, and runs only when the search image is tapped.
-                    CumlelerCarouselView.ItemsSource = _vmPlayer.MyItemsSource.Cast<KitapSesDosyalariViewModel>().Where(x => x.Sira.ToString().ToLower().Contains(App.SiraAraText.ToString().ToLower())).ToList();
+                    CumlelerCarouselView.ItemsSource = _vmPlayer.MyItemsSource.Where(x => x.Sira.ToString().ToLower().Contains(App.SiraAraText.ToString().ToLower())).ToList();
                 }
             }
             catch (Exception)
@@ -98,12 +98,12 @@ namespace Mobil.Views.SatirSec
 
         private async void Button_Clicked(object sender, EventArgs e)
         {
-            Button s = (Button)sender;
+            Button Buton = (Button)sender;
             try
             {
                 // Sends the tapped row's item under "PlayerSet". The page does not move the player
                 // itself; a subscriber to that message does.
-                MessagingCenter.Send(Application.Current as App, "PlayerSet", (KitapSesDosyalariViewModel)s.CommandParameter);
+                MessagingCenter.Send(Application.Current as App, "PlayerSet", (KitapSesDosyalariViewModel)Buton.CommandParameter);
             }
             catch (Exception)
             {

@@ -15,7 +15,7 @@ namespace Mobil.Views.SifremiUnuttum
     public partial class SifremiUnuttum : Rg.Plugins.Popup.Pages.PopupPage
     {
         private int _smsCounter { get; set; }
-        private string _smskKod { get; set; } = "";
+        private string _smsKod { get; set; } = "";
         private string _cep { get; set; } = "";
         private string _email { get; set; } = "";
 
@@ -103,9 +103,9 @@ namespace Mobil.Views.SifremiUnuttum
             }
             else if (_smsCounter < 5)
             {
-                _smskKod = await new Fonksiyonlar.Fonksiyonlar().SmsIste(KullaniciAdi.Text, Cep.Text.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", ""));
+                _smsKod = await new Fonksiyonlar.Fonksiyonlar().SmsIste(KullaniciAdi.Text, Cep.Text.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", ""));
                 _smsCounter++;
-                if (!string.IsNullOrEmpty(_smskKod))
+                if (!string.IsNullOrEmpty(_smsKod))
                 {
                     _cep = Cep.Text.Replace(" ", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("+", "");
                     _email = KullaniciAdi.Text;
@@ -141,7 +141,7 @@ namespace Mobil.Views.SifremiUnuttum
                 // ignored
             }
 
-            if (DogrulamaKoduText.Text != _smskKod)
+            if (DogrulamaKoduText.Text != _smsKod)
             {
                 Mesaj.Text = AppResources.dogrulakodunuzyanlis;
             }
