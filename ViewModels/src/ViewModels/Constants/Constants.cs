@@ -39,7 +39,7 @@ namespace ViewModels.Constants
 
         #endregion
 
-        #region Web Serviisleri
+        #region Web Servisleri
 
         /// <summary>
         /// Each path names a controller and an action, and it must match the server route exactly.
